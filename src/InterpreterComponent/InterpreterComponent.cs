@@ -1,6 +1,6 @@
-using torneTec.SystemDesk.Sal;
 using torneTec.SystemDesk.Core;
 using torneTec.SystemDesk.Core.Enumerations;
+using torneTec.SystemDesk.BarKeeper.Interfaces;
 
 using torneTec.SystemDesk.ComponentFoundation;
 using torneTec.SystemDesk.Components.Interpreter;

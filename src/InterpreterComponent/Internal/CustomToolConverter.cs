@@ -14,7 +14,7 @@ namespace torneTec.SystemDesk.Components.Interpreter.Internal
 		#region private constants
 		const string WrongType = "The type passed along is not of the type CustomTool!";
 		const string WrongNumberOfArgs = "Wrong number of arguments.";
-		const char Separator = '|';
+		internal const char Separator = '|';
 		#endregion
 
 		#region public methods

@@ -9,7 +9,6 @@ namespace torneTec.SystemDesk.Components.Interpreter.Internal
   using torneTec.SystemDesk.Components.Interpreter.Messages;
   using torneTec.SystemDesk.Core.Enumerations;
   using torneTec.SystemDesk.Interpreter.Interfaces;
-  using torneTec.SystemDesk.InterpreterCore;
   using torneTec.SystemDesk.Core;
   using torneTec.SystemDesk.Components.Interpreter;
 
