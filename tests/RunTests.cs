@@ -16,7 +16,7 @@ namespace torneTec.SystemDesk.Components.Tests
 
 		private static string MakePythonFolder(params string[] names)
 		{
-			string folder = Path.GetDirectoryName(TestHost.WriteScript("readme", ""));
+			string folder = TestHost.NewFolder();
 			foreach (string name in names)
 			{
 				Process.Start("ln", "-s /usr/bin/python3 \"" + Path.Combine(folder, name) + "\"").WaitForExit();

@@ -45,13 +45,19 @@ namespace torneTec.SystemDesk.Components.Tests
 		}
 
 		/// <summary>
+		/// Creates a new temporary folder.
+		/// </summary>
+		internal static string NewFolder()
+		{
+			return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+		}
+
+		/// <summary>
 		/// Writes an executable file into a new temporary folder.
 		/// </summary>
 		internal static string WriteScript(string name, string text)
 		{
-			string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-			Directory.CreateDirectory(folder);
-			string path = Path.Combine(folder, name);
+			string path = Path.Combine(NewFolder(), name);
 			File.WriteAllText(path, text);
 			Process.Start("chmod", "+x \"" + path + "\"").WaitForExit();
 			return path;
