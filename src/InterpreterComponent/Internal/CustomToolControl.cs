@@ -202,6 +202,7 @@ namespace torneTec.SystemDesk.Components.Interpreter.Internal
 
 		/// <summary>
 		/// Takes the fields into the shown tool; a tool whose type changes becomes the matching class.
+		/// An executable with characters invalid in paths is taken as none, so that OK asks for a valid one.
 		/// </summary>
 		private void Field_Changed(object sender, EventArgs e)
 		{
@@ -211,7 +212,7 @@ namespace torneTec.SystemDesk.Components.Interpreter.Internal
 			}
 
 			CustomTool tool = this.tools[this.shownIndex];
-			string executable = this.executableTextBox.Text;
+			string executable = this.executableTextBox.Text.IndexOfAny(Path.GetInvalidPathChars()) < 0 ? this.executableTextBox.Text : string.Empty;
 			tool.Name = this.nameTextBox.Text;
 			tool.Description = this.descriptionTextBox.Text;
 			tool.ExecutableFileName = Path.GetFileName(executable);
