@@ -269,7 +269,7 @@ namespace torneTec.SystemDesk.Components.Interpreter.Internal
 
         private void Exited(object sender, EventArgs e)
         {
-            if ((object)e != sender)
+            if (e != sender)
             {
                 Process p = sender as Process;
                 returnCode = p.ExitCode;

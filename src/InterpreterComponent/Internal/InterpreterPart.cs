@@ -174,7 +174,7 @@ namespace torneTec.SystemDesk.Components.Interpreter.Internal
 
       foreach (CustomTool ct in this.customToolDictionary.Values)
       {
-        commands.Add(new CustomGuiCommandConfig(ct.Name, ct.Description, ct.Description, (Image)ct.Icon, "None"));
+        commands.Add(new CustomGuiCommandConfig(ct.Name, ct.Description, ct.Description, ct.Icon, "None"));
       }
 
       eventArgs.GuiCommandConfigurations.Add("ToolsCustomToolsMenuItem", new CustomToolSetConfig("Tools_", "ToolsToolbar", "_GuiCommand", commands));          

@@ -35,7 +35,7 @@ namespace torneTec.SystemDesk.Components.Interpreter.Internal
 				// is script existing ?
 				if (!File.Exists(ExecutableFileFullPath))
 				{
-					((Core.RawMessage)new Messages.CustomToolExecutableFileNotFoundErrorMessage(ExecutableFileFullPath, Name)).Submit().Display();
+					new Messages.CustomToolExecutableFileNotFoundErrorMessage(ExecutableFileFullPath, Name).Submit().Display();
 					return;
 				}
 
@@ -57,7 +57,7 @@ namespace torneTec.SystemDesk.Components.Interpreter.Internal
 
 				if (pythonPath == null)
 				{
-					((Core.RawMessage)new Messages.CustomToolPythonNotInstalledErrorMessage(Name, ExecutableFileFullPath)).Submit().Display();
+					new Messages.CustomToolPythonNotInstalledErrorMessage(Name, ExecutableFileFullPath).Submit().Display();
 					return;
 				}
 
@@ -71,7 +71,7 @@ namespace torneTec.SystemDesk.Components.Interpreter.Internal
 				// is python enviroment  set correctly?
 				if (!File.Exists(process.ExecutableFileFullPath))
 				{
-					((Core.RawMessage)new Messages.CustomToolPythonPathInvalidErrorMessage(Name, process.ExecutableFileFullPath, ExecutableFileFullPath)).Submit().Display();
+					new Messages.CustomToolPythonPathInvalidErrorMessage(Name, process.ExecutableFileFullPath, ExecutableFileFullPath).Submit().Display();
 					return;
 				}
 
