@@ -14,8 +14,8 @@ namespace torneTec.SystemDesk.Components.Interpreter.Messages
 			: base()
 		{
 			ModuleName = Properties.Resources.CustomToolsCaption;
-			MainModuleNumber = 102;
-			SubModuleNumber = 100;
+			MainModuleNumber = Internal.InterpreterPart.MainModuleNumber;
+			SubModuleNumber = Internal.InterpreterPart.SubModuleNumber;
 			MessageCode = -1;
 			DialogFormat = Core.DialogFormat.UserChoice;
 		}
